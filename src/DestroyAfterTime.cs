@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// This field hides UnityEngine.Time inside the class.
+/// </summary>
+public class DestroyAfterTime : MonoBehaviour
+{
+    public float Time = 3f;
+
+    protected void Start()
+    {
+        // Schedules destruction Time seconds after Start.
+        Destroy(this.gameObject, this.Time);
+    }
+}
