@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Does the host's part for the scripts: starts the engine stand-in, loads "Stage1" and plays it,
+/// a player launching, following the ball and catching power-ups, until the stage ends.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        // The save file goes to the folder given as the first argument, or ./run-data.
+        var dataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "run-data");
+        Engine.RegisterScene("Stage1", () => Stage.Build());
+        Engine.Start(dataPath);
+        UnityEngine.Random.InitState(args.Length > 1 ? int.Parse(args[1]) : 3);
+
+        GameManager.OnStateChanged += gm => Report("stage state: " + gm.currentState);
+        GameManager.OnStageFinished += (gm, e) => Report("stage " + e.stage + " finished: " + (e.winned ? "won" : "lost"));
+        Player.LiveLosed += p => Report("life lost, lives left: " + p.Lives);
+        Player.OnEnergyChanged += p => Report("energy: " + p.CurrentEnergy + "/" + Player.MaxEnergy);
+        Paddle.OnBallsLaunched += (p, balls) => Report(balls.Length + " ball(s) launched from " + p.name);
+        Block.Hitted += (b, sender) => Report(b.name + " hit, hit points left: " + b.Hp);
+        Block.Destroyed += (b, sender) => Report(b.name + " broken, bricks left: " + GameManager.ListOfBlocks.Count(e => !e.IsDestroyed));
+
+        SceneManager.LoadScene("Stage1");
+        var stage = Stage.Current;
+        stage.PickedUp += (p, paddle) => Report("power-up " + p.GetType().Name + " picked up by " + paddle.name);
+        var paddle = stage.Paddles[0];
+        var resting = false;
+        for (var frame = 1; stage.Manager.currentState == GameState.Playing && frame < 200000; frame++)
+        {
+            // The player presses the action button twice a second and follows a falling power-up,
+            // or else the ball; the first ball is let go after the first brick breaks.
+            if (frame % 25 == 0) paddle.TriggerAction();
+            var ball = GameManager.ListOfBalls.FirstOrDefault(b => b && b.transform.parent == null);
+            var powerUp = GameManager.ListOfPowerUps.FirstOrDefault(p => p && p.transform.position.z < 0);
+            var letGo = paddle.Player != null && paddle.Player.Lives == 3 && stage.Bricks.Any(b => !b);
+            if (powerUp) paddle.MoveTo(powerUp.transform.position.x);
+            else if (ball && !letGo) paddle.MoveTo(ball.transform.position.x);
+            stage.Step();
+            var rests = paddle.GetComponentInChildren<Ball>();
+            if (rests && !resting) Report("a ball rests on " + paddle.name);
+            resting = rests;
+        }
+        Report("lives text: " + GameObject.Find("Lives P1").GetComponent<UnityEngine.UI.Text>().text);
+        // The save is written one frame after it is asked for.
+        Engine.Step();
+        Report("saved in " + Path.Combine(dataPath, "data.sav") + ": unlockedStages = " + SaveManager.Get("unlockedStages", 0));
+        return stage.Manager.currentState == GameState.Completed ? 0 : 1;
+    }
+
+    private static void Report(string line) => Console.WriteLine("[host] t=" + Time.time.ToString("F2") + " " + line);
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace Core.Effects
+{
+    public class PaddleSpeedChangeEffect : Effect
+    {
+        private Paddle paddle;
+        private float change;
+        private float endTime;
+
+        /// <summary>
+        /// Lasts 15 seconds from construction.
+        /// </summary>
+        public PaddleSpeedChangeEffect(Paddle paddle, float change) : base(paddle.Effects)
+        {
+            this.endTime = Time.time + 15;
+            this.paddle = paddle;
+            this.change = change;
+        }
+
+        public override void Update()
+        {
+            if (Time.time >= endTime)
+            {
+                this.Disable();
+            }
+        }
+
+        public override void Enable()
+        {
+            base.Enable();
+            this.paddle.UnclampedSpeed += change;
+        }
+
+        public override void Disable()
+        {
+            base.Disable();
+            this.paddle.UnclampedSpeed -= change;
+        }
+    }
+}
