@@ -29,7 +29,8 @@ public static class Program
 
         SceneManager.LoadScene("Stage1");
         var stage = Stage.Current;
-        stage.PickedUp += (p, paddle) => Report("power-up " + p.GetType().Name + " picked up by " + paddle.name);
+        stage.PickedUp += (p, paddle) => Report("power-up " + p.GetType().Name + " picked up by " + paddle.name + ", effects now: "
+            + string.Join(", ", GameManager.ListOfBalls.SelectMany(b => b.Effects.ToArray()).Concat(paddle.Effects.ToArray()).Select(e => e.GetType().Name)));
         var paddle = stage.Paddles[0];
         var resting = false;
         for (var frame = 1; stage.Manager.currentState == GameState.Playing && frame < 200000; frame++)

@@ -22,9 +22,10 @@ public class ScreenShaker : MonoBehaviour
     void Update ()
     {
         // A damped spring that pulls x and z toward 0, not toward the start position. Elasticity
-        // and Drag apply once per frame. For example, x 0.1 with velocity 0 gives velocity -20.
-        velocity.x -= position.x * Elasticity + velocity.x * Drag;
-        velocity.z -= position.z * Elasticity + velocity.z * Drag;
+        // and Drag apply per second. For example, x 0.1 with velocity 0 over a 0.02 s frame gives
+        // velocity -0.4.
+        velocity.x -= (position.x * Elasticity + velocity.x * Drag) * Time.deltaTime;
+        velocity.z -= (position.z * Elasticity + velocity.z * Drag) * Time.deltaTime;
 
         // y is never changed, so the shake stays in the x-z plane.
         position.x += velocity.x * Time.deltaTime;

@@ -360,8 +360,9 @@ namespace UnityEngine
         internal static void LoadScene(string name)
         {
             foreach (var g in objects.Where(g => g.transform.parent == null && !g.keep).ToArray()) DestroyNow(g);
-            sceneName = name;
-            if (scenes.TryGetValue(name, out var build)) build();
+            // A scene loaded by its path is named after its file, as in the engine.
+            sceneName = Path.GetFileName(name);
+            if (scenes.TryGetValue(sceneName, out var build)) build();
         }
 
         private static IEnumerable<Type> Scripts()
