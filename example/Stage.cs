@@ -66,6 +66,8 @@ public class Stage
             s.Brick("Unbreakable", new Vector3(0, 0, 9), typeof(Block), true),
         };
 
+        // The achievements are loaded before the stage starts, as when they come from the menu.
+        s.Root("AchievementsManager").AddComponent<AchievementsManager>();
         var gm = s.Root("GameManager").AddComponent<GameManager>();
         gm.objective = objective;
         gm.players = players;
@@ -76,7 +78,6 @@ public class Stage
         gm.barriers = barriers.ToArray();
         gm.powerupSound = Clip("Powerup");
         s.Manager = gm;
-        s.Root("AchievementsManager").AddComponent<AchievementsManager>();
 
         for (var i = 0; i < players; i++)
         {
@@ -182,7 +183,8 @@ public class Stage
     private static bool Near(GameObject a, GameObject b, float width)
     {
         var d = a.transform.position - b.transform.position;
-        return Mathf.Abs(d.x) < width && Mathf.Abs(d.z) < 0.6f;
+        // A fast body is looked for as far as it moves in a frame.
+        return Mathf.Abs(d.x) < width && Mathf.Abs(d.z) < Mathf.Max(0.6f, Mathf.Abs(Velocity(a).z) * Time.deltaTime);
     }
 
     private static Vector3 Velocity(GameObject go)

@@ -345,7 +345,7 @@ public class AchievementsManager : MonoBehaviour
                     Steamworks.SteamUserStats.StoreStats();
                     break;
                 case "Lives5":
-                    Steamworks.SteamUserStats.SetAchievement("lives5");
+                    Steamworks.SteamUserStats.SetAchievement("5lives");
                     Steamworks.SteamUserStats.StoreStats();
                     break;
                 case "MaxGlaive":

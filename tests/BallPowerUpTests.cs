@@ -1,0 +1,60 @@
+using System.Linq;
+using Core.Effects;
+using UnityEngine;
+using Xunit;
+
+public class BallPowerUpTests : EngineTest
+{
+    private static void Pick(string path, Paddle paddle) =>
+        Stage.Trigger(Object.Instantiate(Resources.Load<GameObject>("PowerUps/" + path)), paddle.gameObject);
+
+    [Fact]
+    public void BallPowerUpsReplaceOneAnotherAndWearOff()
+    {
+        var paddle = LoadStage().Paddles[0];
+        var ball = TheBall();
+        Pick("Normal/BigBallPowerUp", paddle);
+        Assert.Equal(1.2f, ball.transform.localScale.x);
+        Assert.True(ball.particlesBig.activeSelf);
+        Pick("Normal/FastBall", paddle);
+        Assert.Equal(0.45f, ball.transform.localScale.x);
+        Assert.Equal(24f, ball.speed);
+        Pick("Normal/SlowBall", paddle);
+        Assert.Equal(7f, ball.speed);
+        Pick("Super/UltraBall", paddle);
+        Assert.IsType<UltraBallEffect>(Assert.Single(ball.Effects.effects));
+        Assert.Equal(1.2f, ball.transform.localScale.x);
+        Assert.True(ball.particlesUltra.activeSelf);
+        Assert.False(ball.particlesBig.activeSelf);
+
+        Frames(445);
+        Assert.Equal(24f, ball.speed);
+        Frames(10);
+        Assert.Empty(ball.Effects.effects);
+        Assert.Equal(13f, ball.speed);
+        Assert.Equal(0.45f, ball.transform.localScale.x);
+        Assert.True(ball.particlesNormal.activeSelf);
+    }
+
+    [Fact]
+    public void NoneWhileCrazyAndExtraBallLaunches()
+    {
+        var stage = LoadStage();
+        var paddle = stage.Paddles[0];
+        var ball = TheBall();
+        paddle.Player.crazy = true;
+        foreach (var p in new[] { "Normal/BigBallPowerUp", "Normal/FastBall", "Normal/SlowBall", "Super/UltraBall" })
+        {
+            Pick(p, paddle);
+        }
+        Assert.Empty(ball.Effects.effects);
+        Assert.Equal(13f, ball.speed);
+
+        Pick("Normal/ExtraBall", paddle);
+        Frames(1, stage);
+        var extra = GameManager.ListOfBalls.Single(b => b != ball);
+        Assert.Null(extra.transform.parent);
+        Assert.Equal(13f, extra.GetComponent<Rigidbody>().velocity.z, 2);
+        Assert.Equal(paddle.transform, ball.transform.parent);
+    }
+}
