@@ -5,23 +5,20 @@ using Xunit;
 
 public class BallPowerUpTests : EngineTest
 {
-    private static void Pick(string path, Paddle paddle) =>
-        Stage.Trigger(Object.Instantiate(Resources.Load<GameObject>("PowerUps/" + path)), paddle.gameObject);
-
     [Fact]
     public void BallPowerUpsReplaceOneAnotherAndWearOff()
     {
         var paddle = LoadStage().Paddles[0];
         var ball = TheBall();
-        Pick("Normal/BigBallPowerUp", paddle);
+        PickUp("Normal/BigBallPowerUp", paddle);
         Assert.Equal(1.2f, ball.transform.localScale.x);
         Assert.True(ball.particlesBig.activeSelf);
-        Pick("Normal/FastBall", paddle);
+        PickUp("Normal/FastBall", paddle);
         Assert.Equal(0.45f, ball.transform.localScale.x);
         Assert.Equal(24f, ball.speed);
-        Pick("Normal/SlowBall", paddle);
+        PickUp("Normal/SlowBall", paddle);
         Assert.Equal(7f, ball.speed);
-        Pick("Super/UltraBall", paddle);
+        PickUp("Super/UltraBall", paddle);
         Assert.IsType<UltraBallEffect>(Assert.Single(ball.Effects.effects));
         Assert.Equal(1.2f, ball.transform.localScale.x);
         Assert.True(ball.particlesUltra.activeSelf);
@@ -45,12 +42,12 @@ public class BallPowerUpTests : EngineTest
         paddle.Player.crazy = true;
         foreach (var p in new[] { "Normal/BigBallPowerUp", "Normal/FastBall", "Normal/SlowBall", "Super/UltraBall" })
         {
-            Pick(p, paddle);
+            PickUp(p, paddle);
         }
         Assert.Empty(ball.Effects.effects);
         Assert.Equal(13f, ball.speed);
 
-        Pick("Normal/ExtraBall", paddle);
+        PickUp("Normal/ExtraBall", paddle);
         Frames(1, stage);
         var extra = GameManager.ListOfBalls.Single(b => b != ball);
         Assert.Null(extra.transform.parent);

@@ -43,6 +43,10 @@ public abstract class EngineTest : IDisposable
         }
     }
 
+    /// Brings the power-up registered under PowerUps/path onto the paddle.
+    protected static void PickUp(string path, Paddle paddle) =>
+        Stage.Trigger(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PowerUps/" + path)), paddle.gameObject);
+
     /// The ball in play, or the one resting on a paddle.
     protected static Ball TheBall() => GameManager.ListOfBalls.Single(b => b);
 }

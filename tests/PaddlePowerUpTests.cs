@@ -3,9 +3,6 @@ using Xunit;
 
 public class PaddlePowerUpTests : EngineTest
 {
-    private static void Pick(string name, Paddle paddle) =>
-        Stage.Trigger(Object.Instantiate(Resources.Load<GameObject>("PowerUps/Normal/" + name)), paddle.gameObject);
-
     [Fact]
     public void PaddlePowerUpsApplyAndWearOff()
     {
@@ -13,7 +10,7 @@ public class PaddlePowerUpTests : EngineTest
         var paddle = stage.Paddles[0];
         foreach (var p in new[] { "FasterPaddlePowerUp", "SlowerPaddlePowerUp", "ChangeSize", "GluePowerUp", "ForceFieldPowerUp", "BottomSafe" })
         {
-            Pick(p, paddle);
+            PickUp("Normal/" + p, paddle);
         }
         Assert.Equal(23f, paddle.Speed);
         Assert.Equal(3f, paddle.Size);
@@ -49,11 +46,11 @@ public class PaddlePowerUpTests : EngineTest
     public void OverlappingBarrierAndGlueLastUntilTheLastEnds()
     {
         var paddle = LoadStage().Paddles[0];
-        Pick("BottomSafe", paddle);
-        Pick("GluePowerUp", paddle);
+        PickUp("Normal/BottomSafe", paddle);
+        PickUp("Normal/GluePowerUp", paddle);
         Frames(250);
-        Pick("BottomSafe", paddle);
-        Pick("GluePowerUp", paddle);
+        PickUp("Normal/BottomSafe", paddle);
+        PickUp("Normal/GluePowerUp", paddle);
         Frames(260);
         Assert.True(paddle.Barrier.activeSelf && paddle.GlueEffect.activeSelf);
         Frames(250);
@@ -65,15 +62,15 @@ public class PaddlePowerUpTests : EngineTest
     {
         var paddle = LoadStage().Paddles[0];
         var variables = Object.FindObjectOfType<VariableHolder>();
-        Pick("ExtraLife", paddle);
+        PickUp("Normal/ExtraLife", paddle);
         Assert.Equal(4, paddle.Player.Lives);
         Assert.Equal(4, variables.EnduranceLives);
         variables.endurance = 1;
-        Pick("ExtraLife", paddle);
+        PickUp("Normal/ExtraLife", paddle);
         Assert.False(AchievementsManager.Instance.Lives5);
         paddle.Player.Lives = 4;
         variables.endurance = 0;
-        Pick("ExtraLife", paddle);
+        PickUp("Normal/ExtraLife", paddle);
         Assert.Equal(5, variables.EnduranceLives);
         Assert.True(AchievementsManager.Instance.Lives5);
         Steamworks.SteamUserStats.GetAchievement("5lives", out var reported);

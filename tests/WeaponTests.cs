@@ -4,9 +4,6 @@ using Xunit;
 
 public class WeaponTests : EngineTest
 {
-    private static void Pick(string name, Paddle paddle) =>
-        Stage.Trigger(Object.Instantiate(Resources.Load<GameObject>("PowerUps/Super/" + name)), paddle.gameObject);
-
     [Fact]
     public void RocketFiresOnceDestroysTheBrickAndUnlocksRocketFired()
     {
@@ -14,7 +11,7 @@ public class WeaponTests : EngineTest
         var paddle = stage.Paddles[0];
         var brick = stage.Bricks[1];
         brick.Hp = 3;
-        Pick("RocketPowerup", paddle);
+        PickUp("Super/RocketPowerup", paddle);
         Assert.True(paddle.RocketEffect.activeSelf);
         paddle.TriggerAction();
         Object.Destroy(TheBall().gameObject);
@@ -44,7 +41,7 @@ public class WeaponTests : EngineTest
         var shots = 0;
         Weapon.Shooted += w => shots++;
         paddle.transform.position = new Vector3(-2, 0, 10);
-        Pick("BlasterPowerup", paddle);
+        PickUp("Super/BlasterPowerup", paddle);
         Assert.True(paddle.BlasterEffect.activeSelf);
         paddle.TriggerAction();
         Frames(20, stage);
