@@ -13,8 +13,8 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        // The save file goes to the folder given as the first argument, or ./run-data.
-        var dataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "run-data");
+        // The save file goes to the folder given as the first argument, or to a new temporary one.
+        var dataPath = args.Length > 0 ? Path.GetFullPath(args[0]) : Directory.CreateTempSubdirectory("brick-run-").FullName;
         Engine.RegisterScene("Stage1", () => Stage.Build());
         Engine.Start(dataPath);
         UnityEngine.Random.InitState(args.Length > 1 ? int.Parse(args[1]) : 3);
@@ -49,9 +49,10 @@ public static class Program
             resting = rests;
         }
         Report("lives text: " + GameObject.Find("Lives P1").GetComponent<UnityEngine.UI.Text>().text);
-        // The save is written one frame after it is asked for.
+        // The save is written one frame after it is asked for; it is read back from the file.
         Engine.Step();
-        Report("saved in " + Path.Combine(dataPath, "data.sav") + ": unlockedStages = " + SaveManager.Get("unlockedStages", 0));
+        SaveManager._load();
+        Report("read back from " + Path.Combine(dataPath, "data.sav") + ": unlockedStages = " + SaveManager.Get("unlockedStages", 0));
         return stage.Manager.currentState == GameState.Completed ? 0 : 1;
     }
 
