@@ -28,9 +28,9 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => Engine.Root(obj).keep = true;
 
-        public static T FindObjectOfType<T>() => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+        public static T FindObjectOfType<T>() => Engine.Active<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() => Engine.Active<T>();
+        public static Object FindObjectOfType(Type type) => Engine.Active<Component>().FirstOrDefault(type.IsInstanceOfType);
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null, null);
@@ -292,8 +292,7 @@ namespace UnityEngine
                 var dt = Time.deltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 foreach (var b in Live()) b.Call("FixedUpdate");
-                foreach (var g in objects.Where(g => g.activeInHierarchy).ToArray())
-                    foreach (var rb in g.components.OfType<Rigidbody>()) rb.Step(Time.fixedDeltaTime);
+                foreach (var rb in Active<Rigidbody>()) rb.Step(Time.fixedDeltaTime);
                 Time.deltaTime = dt;
             }
             Starts();
@@ -371,12 +370,14 @@ namespace UnityEngine
             return AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name == "Assembly-CSharp").SelectMany(a => a.GetTypes());
         }
 
-        private static Behaviour[] Live() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>())
-            .Where(b => b.started && b.enabled).ToArray();
+        // The components of type T on active objects, taken before any of them runs.
+        internal static T[] Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+
+        private static Behaviour[] Live() => Active<Behaviour>().Where(b => b.started && b.enabled).ToArray();
 
         private static void Starts()
         {
-            foreach (var b in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).ToArray())
+            foreach (var b in Active<Behaviour>())
             {
                 if (b.started || !b.awoken || !b.enabled || !b) continue;
                 b.started = true;
