@@ -32,17 +32,19 @@ public static class Program
         stage.PickedUp += (p, paddle) => Report("power-up " + p.GetType().Name + " picked up by " + paddle.name + ", effects now: "
             + string.Join(", ", GameManager.ListOfBalls.SelectMany(b => b.Effects.ToArray()).Concat(paddle.Effects.ToArray()).Select(e => e.GetType().Name)));
         var paddle = stage.Paddles[0];
+        var controller = Rewired.ReInput.players.GetPlayer(0);
         var resting = false;
         for (var frame = 1; stage.Manager.currentState == GameState.Playing && frame < 200000; frame++)
         {
-            // The player presses the action button twice a second and follows a falling power-up,
-            // or else the ball; the first ball is let go after the first brick breaks.
-            if (frame % 25 == 0) paddle.TriggerAction();
+            // The player presses the action button twice a second and steers toward a falling
+            // power-up, or else the ball, tilting the stick less as the paddle nears it; the first
+            // ball is let go after the first brick breaks.
+            controller.SetAction("Action", frame % 25 == 0 ? 1 : 0);
             var ball = GameManager.ListOfBalls.FirstOrDefault(b => b && b.transform.parent == null);
             var powerUp = GameManager.ListOfPowerUps.FirstOrDefault(p => p && p.transform.position.z < 0);
             var letGo = paddle.Player != null && paddle.Player.Lives == 3 && stage.Bricks.Any(b => !b);
-            if (powerUp) paddle.MoveTo(powerUp.transform.position.x);
-            else if (ball && !letGo) paddle.MoveTo(ball.transform.position.x);
+            var target = powerUp ? powerUp.gameObject : ball && !letGo ? ball.gameObject : paddle.gameObject;
+            controller.SetAction("Horizontal", Mathf.Clamp(target.transform.position.x - paddle.transform.position.x, -1f, 1f));
             stage.Step();
             var rests = paddle.GetComponentInChildren<Ball>();
             if (rests && !resting) Report("a ball rests on " + paddle.name);

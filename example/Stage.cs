@@ -240,6 +240,7 @@ public class Stage
         go.transform.localScale = new Vector3(2, 1, 1);
         go.GetComponent<Rigidbody>().isKinematic = true;
         var paddle = go.AddComponent<Paddle>();
+        go.AddComponent<PaddleInput>();
         Set(paddle, "speed", 20f);
         paddle.BallPosition = Child("BallPosition", go).transform;
         paddle.BallPosition.localPosition = new Vector3(0, 0, z < 0 ? 0.6f : -0.6f);

@@ -33,6 +33,7 @@ namespace Rewired
             if (s.value == value) return;
             s.before = s.value; s.value = value; s.frame = Time.frameCount + 1;
         }
+        public float GetAxis(string action) => Get(action).value;
         public bool GetButton(string action) => Get(action).value > 0;
         public bool GetNegativeButton(string action) => Get(action).value < 0;
         public bool GetButtonDown(string action) { var s = Get(action); return s.frame == Time.frameCount && s.value > 0 && s.before <= 0; }

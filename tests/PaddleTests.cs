@@ -1,3 +1,5 @@
+using Core;
+using Rewired;
 using Xunit;
 
 public class PaddleTests : EngineTest
@@ -30,5 +32,21 @@ public class PaddleTests : EngineTest
         Assert.Equal(30f, paddle.Speed);
         paddle.UnclampedSpeed = 1f;
         Assert.Equal(10f, paddle.Speed);
+    }
+
+    [Fact]
+    public void ControllerOfEachPlayerMovesItsPaddleAndLaunchesTheBall()
+    {
+        var stage = LoadStage(Mode.Objective.BeatPlayer, 2);
+        var p2 = ReInput.players.GetPlayer(1);
+        p2.SetAction("Horizontal", -1);
+        p2.SetAction("Action", 1);
+        Frames(1, stage);
+        Assert.Equal(0f, stage.Paddles[0].transform.position.x);
+        Assert.Equal(-0.4f, stage.Paddles[1].transform.position.x, 4);
+        Assert.Equal(stage.Paddles[0].transform, TheBall().transform.parent);
+        ReInput.players.GetPlayer(0).SetAction("Action", 1);
+        Frames(1, stage);
+        Assert.Null(TheBall().transform.parent);
     }
 }
