@@ -50,12 +50,12 @@ public class Ball : MonoBehaviour
     private void Awake()
     {
         GameManager.ListOfBalls.Add(this);
+        Effects = new EffectManager();
     }
     #endregion
     #region Start
     private void Start()
     {
-        Effects = new EffectManager();
         audio = GetComponent<AudioSource>();
         rigidBody = GetComponent<Rigidbody>();
         gm = GameManager.Instance;
@@ -309,10 +309,12 @@ public class Ball : MonoBehaviour
     /// <summary>
     /// Relaunches along the last bounce velocity if there is one. Otherwise it launches straight
     /// toward the opponent: back for a ball held by "P2Paddle", forward for any other. Unparenting
-    /// last makes FixedUpdate resume normal movement.
+    /// last makes FixedUpdate resume normal movement. A ball launched before its Start remembers
+    /// the paddle it leaves.
     /// </summary>
     public void Launch()
     {
+        if (!LastPaddle) LastPaddle = GetComponentInParent<Paddle>();
         if (reflect != Vector3.zero)
             GetComponent<Rigidbody>().velocity = reflect;
         else {

@@ -432,14 +432,13 @@ public class LevelBuilder : MonoBehaviour
 
     private void SpawnBrick()
     {
-        // Clamps before destroying, so it clamps to the old held brick's size; the new brick may
-        // differ.
-        this._clampPosition();
         if (this._selectedBrick) { Destroy(this._selectedBrick.gameObject); }
         this._selectedBrick = new GameObject("Brick").AddComponent<BrickPrefabSlot>();
         this._selectedBrick.Set = this._set;
         this._selectedBrick.TypeName = this._set.Prefabs[_selectedBrickId].Object.TypeName;
         this._selectedBrick.Instance.gameObject.GetComponent<Renderer>().sharedMaterials = SelectedBrickType.ToLower().Contains("undestroyable") ? _set.Prefabs[_selectedBrickId].Object.Skins.Skins[0].Materials : _set.Prefabs[_selectedBrickId].Object.Skins.Skins[_selectedBrickColor].Materials;
+        // Clamps to the newly held brick's size.
+        this._clampPosition();
         this._updatePointer();
         this.Phase = BuilderPhase.Place;
         CursorPositionChanged(this);

@@ -140,6 +140,7 @@ public class SaveManager : MonoBehaviour
         if (value is string) return 3;
         if (value is double) return 4;
         if (value is long) return 5;
+        if (value is Level) return 6;
         return -1;
     }
 
@@ -159,6 +160,7 @@ public class SaveManager : MonoBehaviour
                 case 3: data[key] = reader.ReadString(); break;
                 case 4: data[key] = reader.ReadDouble(); break;
                 case 5: data[key] = reader.ReadInt64(); break;
+                case 6: data[key] = _readLevel(reader); break;
                 default: throw new InvalidDataException("Unknown value type in save file.");
             }
         }
@@ -191,7 +193,40 @@ public class SaveManager : MonoBehaviour
                 case 3: writer.Write((string)entry.Value); break;
                 case 4: writer.Write((double)entry.Value); break;
                 case 5: writer.Write((long)entry.Value); break;
+                case 6: _writeLevel(writer, (Level)entry.Value); break;
             }
         }
+    }
+
+    // A level is its map, versus flag and mode, the PNG preview's length and bytes, then the
+    // count of bricks and each brick's x, y, type, hit points and colour.
+    private static void _writeLevel(BinaryWriter writer, Level level)
+    {
+        writer.Write(level.map);
+        writer.Write(level.versus);
+        writer.Write(level.mode);
+        writer.Write(level.image.Length);
+        writer.Write(level.image);
+        writer.Write(level.bricks.Count);
+        foreach (var brick in level.bricks)
+        {
+            writer.Write(brick.x);
+            writer.Write(brick.y);
+            writer.Write(brick.type);
+            writer.Write(brick.hp);
+            writer.Write(brick.col);
+        }
+    }
+
+    private static Level _readLevel(BinaryReader reader)
+    {
+        // Arguments are read in the order they are written.
+        var level = new Level(reader.ReadString(), reader.ReadBoolean(), reader.ReadString(), reader.ReadBytes(reader.ReadInt32()));
+        var count = reader.ReadInt32();
+        for (var i = 0; i < count; i++)
+        {
+            level.bricks.Add(new Brick(new Vector2Int(reader.ReadInt32(), reader.ReadInt32()), reader.ReadString(), reader.ReadInt32(), reader.ReadInt32()));
+        }
+        return level;
     }
 }

@@ -54,11 +54,14 @@ public class TempBackToMenu : MonoBehaviour
 
     public void BackToMenu()
     {
+        // Reached from the pause menu at time scale 0, so time runs again in the loaded scene.
+        Time.timeScale = 1;
         SceneManager.LoadScene("Scenes/MainMenu");
     }
 
     public void RestartStage()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

@@ -47,11 +47,14 @@ public class BallPowerUpTests : EngineTest
         Assert.Empty(ball.Effects.effects);
         Assert.Equal(13f, ball.speed);
 
+        paddle.Player.crazy = false;
         PickUp("Normal/ExtraBall", paddle);
+        PickUp("Normal/FastBall", paddle);
         Frames(1, stage);
         var extra = GameManager.ListOfBalls.Single(b => b != ball);
         Assert.Null(extra.transform.parent);
-        Assert.Equal(13f, extra.GetComponent<Rigidbody>().velocity.z, 2);
+        Assert.Equal(24f, extra.GetComponent<Rigidbody>().velocity.z, 2);
+        Assert.Same(paddle, extra.LastPaddle);
         Assert.Equal(paddle.transform, ball.transform.parent);
     }
 }

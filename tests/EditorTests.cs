@@ -82,6 +82,8 @@ public class EditorTests : EngineTest
         Press("AddHp");
         Press("Accept");
         b.SaveLevel();
+        Engine.Step();
+        SaveManager._load();
 
         var level = SaveManager.Get<Level>("Slot2");
         var brick = level.bricks.Single();
@@ -103,7 +105,7 @@ public class EditorTests : EngineTest
     [Fact]
     public void WrapsClampsAndMenu()
     {
-        SaveManager.Set("Slot0", new Level("Normal", false, "", null) { bricks = { new Brick(Vector2Int.zero, "Normal", 1, 0) } });
+        SaveManager.Set("Slot0", new Level("Normal", false, "", new byte[0]) { bricks = { new Brick(Vector2Int.zero, "Normal", 1, 0) } });
         MapEditor.Versus = true;
         var b = Editor("Create");
         Assert.Single(Slots());
@@ -121,13 +123,14 @@ public class EditorTests : EngineTest
         Assert.Same(b.Set.Prefabs[2].Object.Skins.Skins[0].Materials, b.SelectedBrick.GetComponent<Renderer>().sharedMaterials);
         Press("AddHp");
         Press("NextBrick");
+        b.CursorPosition = new Vector2Int(99, 99);
         Press("NextBrick");
+        Assert.Equal(new Vector2Int(52, 31), b.CursorPosition);
         Assert.Equal("Selected brick: Normal Long", b.BrickName.text);
         Assert.EndsWith(": C0", b.BrickColor.text);
         Press("ChangeSel");
         Press("AddHp");
         Assert.EndsWith(": 2", b.BrickHp.text);
-        b.CursorPosition = new Vector2Int(99, 99);
         Press("UIHorizontal");
         Assert.Equal(new Vector2Int(52, 31), b.CursorPosition);
 

@@ -28,10 +28,14 @@ public class PauseMenuTests : EngineTest
         Assert.False(p.pauseOn || p.pauseMenu.activeSelf || p.vspauseMenu.activeSelf);
         Assert.Null(p.ES.currentSelectedGameObject);
 
+        Start(stage);
         p.RestartStage();
         Assert.NotSame(stage, Stage.Current);
+        Assert.Equal(1, Time.timeScale);
+        Time.timeScale = 0;
         Stage.Current.Pause.BackToMenu();
         Assert.EndsWith("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);
         Assert.False(Stage.Current.Manager);
     }
 

@@ -17,16 +17,16 @@ public class SaveTests : EngineTest
         SaveManager.Set("s", "x");
         SaveManager.Set("d", 2.5);
         SaveManager.Set("l", 1L << 40);
-        var level = new Level("Normal", false, "", null);
-        SaveManager.Set("lvl", level);
+        var other = new object();
+        SaveManager.Set("o", other);
         Assert.Equal(0, new FileInfo(File).Length);
         var log = new StringWriter();
         var console = Console.Out;
         Console.SetOut(log);
         try { Engine.Step(); }
         finally { Console.SetOut(console); }
-        Assert.Single(Regex.Matches(log.ToString(), "'lvl' can't be saved"));
-        Assert.Same(level, SaveManager.Get<Level>("lvl"));
+        Assert.Single(Regex.Matches(log.ToString(), "'o' can't be saved"));
+        Assert.Same(other, SaveManager.Get<object>("o"));
 
         Engine.Reset();
         Engine.Start(DataPath);
@@ -37,7 +37,7 @@ public class SaveTests : EngineTest
         Assert.Equal("x", SaveManager.Get<string>("s"));
         Assert.Equal(2.5, SaveManager.Get<double>("d"));
         Assert.Equal(1L << 40, SaveManager.Get<long>("l"));
-        Assert.False(SaveManager.Exist("lvl"));
+        Assert.False(SaveManager.Exist("o"));
     }
 
     [Fact]
