@@ -38,6 +38,10 @@ public class Stage
         var energyParticle = Engine.Prefab("EnergyParticle");
         energyParticle.AddComponent<ParticleSystem>();
         Engine.Register("EnergyParticle", energyParticle);
+        var blastField = Engine.Prefab("BlastBrickField");
+        blastField.AddComponent<Collider>();
+        blastField.AddComponent<BlastField>();
+        Engine.Register("Particles/BlastBrickField", blastField);
         var ball = BallPrefab();
         RegisterPowerUps(ball);
 
@@ -130,10 +134,12 @@ public class Stage
 
     /// <summary>
     /// Sends OnCollisionEnter to both bodies, as the physics engine does after it has bounced them.
+    /// The contact point is on b's face toward a, at a's x.
     /// </summary>
     public static void Hit(GameObject a, GameObject b)
     {
-        var point = (a.transform.position + b.transform.position) / 2;
+        var face = b.transform.position.z + Math.Sign(a.transform.position.z - b.transform.position.z) * b.transform.localScale.z / 2;
+        var point = new Vector3(a.transform.position.x, b.transform.position.y, face);
         a.SendMessage("OnCollisionEnter", new Collision(b.GetComponent<Collider>(), Velocity(b) - Velocity(a), new ContactPoint(point, b.GetComponent<Collider>())));
         b.SendMessage("OnCollisionEnter", new Collision(a.GetComponent<Collider>(), Velocity(a) - Velocity(b), new ContactPoint(point, a.GetComponent<Collider>())));
     }

@@ -22,8 +22,9 @@ public class BallTests : EngineTest
         Assert.Equal(stage.Paddles[1], ball.LastPaddle);
         Assert.Equal(1, stage.Paddles[1].Player.CurrentEnergy);
         Assert.Equal(0, stage.Paddles[0].Player.CurrentEnergy);
+        Engine.Step();
+        Assert.Equal(5f, rb.velocity.x, 3);
         Frames(3, stage);
-        Assert.True(rb.velocity.x > 0);
         Assert.Equal(13f, rb.velocity.magnitude, 2);
     }
 

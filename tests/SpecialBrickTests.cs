@@ -8,10 +8,6 @@ public class SpecialBrickTests : EngineTest
     public void BlastFieldHoldsBallsAndThrowsThemAwayFromTheirLastPaddle()
     {
         var stage = LoadStage(Mode.Objective.BeatPlayer, 2);
-        var prefab = Engine.Prefab("BlastBrickField");
-        prefab.AddComponent<Collider>();
-        prefab.AddComponent<BlastField>();
-        Engine.Register("Particles/BlastBrickField", prefab);
         var brick = new GameObject("Blast", typeof(Collider), typeof(BlastBrick));
         brick.transform.position = new Vector3(0, 0, -4);
         var field = brick.GetComponentInChildren<BlastField>(true).gameObject;

@@ -15,7 +15,7 @@ public class UiTests : EngineTest
         for (var i = 0; i < 7; i++) new GameObject("Cell").transform.SetParent(grid.transform);
         Stage.Set(grid, "m_IsColumn", true);
         Stage.Set(grid, "m_Column", 3);
-        grid.CalculateLayoutInputHorizontal();
+        Engine.Step();
         Assert.Equal(new Vector2(90, 60), grid.cellSize);
         Stage.Set(grid, "m_IsColumn", false);
         Stage.Set(grid, "m_Row", 0);

@@ -261,6 +261,8 @@ namespace UnityEngine
         /// Points the persistent data folder at dataPath and runs every [RuntimeInitializeOnLoadMethod] method once.
         public static void Start(string dataPath)
         {
+            // The scripts' static fields are recorded before any script runs.
+            if (statics == null) ReloadScripts();
             Directory.CreateDirectory(dataPath);
             Application.persistentDataPath = dataPath;
             foreach (var m in Scripts().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
@@ -297,6 +299,8 @@ namespace UnityEngine
             }
             Starts();
             foreach (var b in Live()) b.Call("Update");
+            // The layout pass sizes the active layout groups.
+            foreach (var g in Active<UI.GridLayoutGroup>().Where(g => g.enabled)) g.CalculateLayoutInputHorizontal();
             foreach (var c in coroutines.ToArray())
                 if (c.frame < Time.frameCount && !Resume(c)) coroutines.Remove(c);
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToArray())
@@ -342,7 +346,7 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
                     {
                         var v = f.GetValue(null);
-                        statics.Add((f, v, v is IDictionary d ? d.Cast<DictionaryEntry>().Cast<object>().ToArray() : (v as IList)?.Cast<object>().ToArray()));
+                        statics.Add((f, v, v is IDictionary d ? d.Keys.Cast<object>().Select(k => (object)new DictionaryEntry(k, d[k])).ToArray() : (v as IList)?.Cast<object>().ToArray()));
                     }
                 }
                 return;
