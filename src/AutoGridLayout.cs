@@ -27,14 +27,14 @@ public class AutoGridLayout : GridLayoutGroup
                 colCount = 1;
             // The int child count divided by a float gives a float, so this rounds up: 7 children
             // in 3 columns make 3 rows.
-            rowCount = Mathf.CeilToInt(transform.childCount / colCount);
+            rowCount = Mathf.Max(1, Mathf.CeilToInt(transform.childCount / colCount));
         }
         else
         {
             rowCount = m_Row;
             if (rowCount <= 0)
                 rowCount = 1;
-            colCount = Mathf.CeilToInt(transform.childCount / rowCount);
+            colCount = Mathf.Max(1, Mathf.CeilToInt(transform.childCount / rowCount));
         }
 
         float xSize = 0;

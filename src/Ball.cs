@@ -225,7 +225,7 @@ public class Ball : MonoBehaviour
         }
         if (other.gameObject.CompareTag("Wall"))
         {
-            if (SoundHitWall != null || audio.gameObject.activeInHierarchy)
+            if (SoundHitWall != null && audio.gameObject.activeInHierarchy)
             {
                 audio.PlayOneShot(SoundHitWall);
             }
@@ -276,7 +276,7 @@ public class Ball : MonoBehaviour
         {
             LastPaddle = paddle;
             LastPaddle.Player.AddEnergy();
-            int index = UnityEngine.Random.Range(0, 1);
+            int index = UnityEngine.Random.Range(0, glaive1.Length);
             audio.PlayOneShot(glaive1[index]);
             // A paddle with glue charges stops the ball and parents it to the paddle. FixedUpdate
             // then keeps it still until Launch.
@@ -288,11 +288,13 @@ public class Ball : MonoBehaviour
         }
         if (other.gameObject.name == "Bottom")
         {
+            loser = 0;
             Destroy(gameObject);
             Destroyed(this);
         }
         if (other.gameObject.name == "Bottom2")
         {
+            loser = 1;
             Destroy(gameObject);
             Destroyed(this);
         }

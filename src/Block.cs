@@ -103,7 +103,7 @@ public class Block : MonoBehaviour {
 	    // ball cannot strike the brick again while it wobbles.
 	    IsDestroyed = true;
 
-		foreach (var collider in GetComponentsInParent<Collider>()) {
+		foreach (var collider in GetComponentsInChildren<Collider>()) {
 			collider.enabled = false;
 		}
 

@@ -31,6 +31,11 @@ public class EnergyUpdater : MonoBehaviour {
         Refresh(player);
     }
 
+    void OnDestroy()
+    {
+        Player.OnEnergyChanged -= Refresh;
+    }
+
     public void Refresh(Player player)
     {
         // The static event fires for every player, and Update calls this each frame. Other players

@@ -286,7 +286,7 @@ public class LevelBuilder : MonoBehaviour
                         this._selectedBrick.GetComponentInChildren<Block>().Hp = this._selectedBrickHp;
                         // Undestroyable bricks are always saved with colour 0, matching the skin
                         // they show.
-                        this._selectedBrick.Color = SelectedBrickType.ToLower().Contains("undestroyable") ? 0 : _selectedBrickColor;
+                        this._selectedBrick.Color = this._selectedBrick.TypeName.ToLower().Contains("undestroyable") ? 0 : _selectedBrickColor;
                         this._bricks.Add(this._selectedBrick);
                         // Ownership of the placed object passes to _bricks before SpawnBrick runs,
                         // so it is not destroyed there.
@@ -373,6 +373,7 @@ public class LevelBuilder : MonoBehaviour
         RenderTexture.active = cache;
 
         var bytes = image.EncodeToPNG();
+        Destroy(image);
 
         // The held brick is not in _bricks, so it is never saved.
         var level = new Level(MapEditor.Map, MapEditor.Versus, MapEditor.Mode, bytes)

@@ -5,7 +5,8 @@ using UnityEngine;
 [SelectionBase]
 public abstract class PrefabSlot : MonoBehaviour
 {
-    /// The game object instance of the Prefab.
+    /// The game object instance of the Prefab; serialized so a reloaded slot still finds its child.
+    [field: SerializeField]
     public GameObject Instance { get; private set; }
 
     /// The prefab that is instantiated in this slot.

@@ -15,9 +15,8 @@ public class RotatingBrick : MonoBehaviour {
     void Update() {
         if (timeToRotate <= 0) {
             rotationVal += 90;
-            // The rotation quaternion's x and z parts are passed as Euler degrees, and rotationVal
-            // grows by 90 each time, so each turn is larger than the last.
-            transform.Rotate(transform.rotation.x, rotationVal, transform.rotation.z);
+            // Each turn is a quarter turn about y; rotationVal only counts up.
+            transform.Rotate(0, 90, 0);
             timeToRotate = 3;
         }
         else {

@@ -11,21 +11,22 @@ public class ScreenShaker : MonoBehaviour
     ///Regular position
     Vector3 position = new Vector3(1, 30, 20);
     Vector3 velocity = Vector3.zero;
+    Vector3 start;
 
     /// Get initial position
     void Start ()
     {
-        position = transform.position;
+        position = start = transform.position;
     }
 
     /// Create force and perform the shake 
     void Update ()
     {
-        // A damped spring that pulls x and z toward 0, not toward the start position. Elasticity
-        // and Drag apply per second. For example, x 0.1 with velocity 0 over a 0.02 s frame gives
+        // A damped spring that pulls x and z toward the start position. Elasticity and Drag apply
+        // per second. For example, x 0.1 from the start with velocity 0 over a 0.02 s frame gives
         // velocity -0.4.
-        velocity.x -= (position.x * Elasticity + velocity.x * Drag) * Time.deltaTime;
-        velocity.z -= (position.z * Elasticity + velocity.z * Drag) * Time.deltaTime;
+        velocity.x -= ((position.x - start.x) * Elasticity + velocity.x * Drag) * Time.deltaTime;
+        velocity.z -= ((position.z - start.z) * Elasticity + velocity.z * Drag) * Time.deltaTime;
 
         // y is never changed, so the shake stays in the x-z plane.
         position.x += velocity.x * Time.deltaTime;

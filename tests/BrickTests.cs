@@ -47,5 +47,10 @@ public class BrickTests : EngineTest
         go.SetActive(true);
         Frames(1);
         Assert.Equal(3, col31.Hp);
+
+        var part = new GameObject("Part", typeof(Collider)).GetComponent<Collider>();
+        part.transform.SetParent(stage.Bricks[1].transform);
+        Stage.Hit(ball, stage.Bricks[1].gameObject);
+        Assert.False(part.enabled);
     }
 }

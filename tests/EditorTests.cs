@@ -142,5 +142,14 @@ public class EditorTests : EngineTest
         Press("Start");
         Assert.False(b.Menu.activeSelf);
         Assert.Null(EventSystem.current.currentSelectedGameObject);
+
+        Press("NextBrick");
+        Press("Accept");
+        Press("NextBrick");
+        Press("Edit");
+        Press("ChangeSel");
+        Press("AddHp");
+        Press("Accept");
+        Assert.Equal(0, Slots().Single(s => s.TypeName == "Undestroyable").Color);
     }
 }

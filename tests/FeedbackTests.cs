@@ -9,7 +9,7 @@ public class FeedbackTests : EngineTest
     {
         var stage = LoadStage();
         var camera = new GameObject("Camera", typeof(ScreenShaker)).transform;
-        camera.position = new Vector3(0, 30, 0);
+        camera.position = new Vector3(1, 30, 20);
         var flash = new GameObject("Flash", typeof(Image), typeof(ScreenFlash)).GetComponent<Image>();
         var brick = new GameObject("Brick", typeof(Collider), typeof(ScreenShakerNotifier), typeof(ScreenFlashNotifier), typeof(EmitParticlesOnHit));
         var simple = new GameObject("Simple", typeof(Collider), typeof(PlaySoundOnHit_Simple)).GetComponent<PlaySoundOnHit_Simple>();
@@ -30,7 +30,7 @@ public class FeedbackTests : EngineTest
         Stage.Hit(ball, pitched[0]);
         Stage.Hit(ball, pitched[1]);
         Frames(1);
-        Assert.True(camera.position.z > 0.1f);
+        Assert.True(camera.position.z > 20.1f);
         Assert.Equal(30f, camera.position.y);
         Assert.Equal(0.96f, flash.color.a, 3);
         Assert.Equal(30, brick.GetComponent<ParticleSystem>().emitted);
@@ -45,7 +45,8 @@ public class FeedbackTests : EngineTest
         Assert.Equal(1f, source.pitch);
 
         Frames(150);
-        Assert.Equal(0f, camera.position.z, 2);
+        Assert.Equal(1f, camera.position.x, 2);
+        Assert.Equal(20f, camera.position.z, 2);
         Assert.Equal(0f, flash.color.a);
     }
 

@@ -61,7 +61,9 @@ public class LivesTests : EngineTest
         p2.TriggerAction();
         Assert.Equal(-1f, TheBall().GetComponent<Rigidbody>().velocity.z);
 
-        Lose(stage, 1);
+        Stage.Hit(TheBall().gameObject, stage.Bottoms[1]);
+        Frames(2, stage);
+        Assert.Equal(1, p2.Player.Lives);
         Lose(stage, 1);
         Assert.Equal(GameState.Completed, stage.Manager.currentState);
         Assert.True(finished.winned);

@@ -41,6 +41,9 @@ public class PrefabSlotTests : EngineTest
         Assert.Same(slot.transform, a.transform.parent);
         Assert.Equal(4, a.GetComponent<Block>().Hp);
         Assert.Same(Red, a.GetComponent<Renderer>().sharedMaterials);
+        var copy = Object.Instantiate(slot.gameObject);
+        Engine.Step();
+        Assert.Equal(1, copy.transform.childCount);
 
         slot.TypeName = "B";
         Assert.Equal("B(Clone)", slot.Instance.name);

@@ -57,7 +57,7 @@ public class SpecialBrickTests : EngineTest
         Frames(140);
         Assert.Equal(Quaternion.identity, rotating.rotation);
         Frames(100);
-        Assert.Equal(1f, Mathf.Abs(rotating.rotation.y), 3);
+        Assert.Equal(0.7071f, Mathf.Abs(rotating.rotation.y), 3);
         Assert.InRange(collapse.transform.position.y, -0.7f, -0.4f);
         Assert.True(collapse.GetComponent<Collider>().enabled);
         Frames(20);

@@ -38,7 +38,6 @@ public class UiTests : EngineTest
     {
         Mode M(Mode.Objective o = Mode.Objective.DestroyShapes) => new Mode(o) { players = 2 };
         Mode m = M(), o = M(), none = null;
-        o.boss = true;
         Assert.True(m == o && m == m && none == null);
         Assert.False(m != o || m == null || null == m || m == M(Mode.Objective.BeatPlayer) || m == new Mode(Mode.Objective.DestroyShapes));
         o.pong = true;

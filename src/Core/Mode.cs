@@ -76,7 +76,7 @@ namespace Core
                 return true;
             if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
                 return false;
-            return a.objective == b.objective && a.pong == b.pong && a.tutorial == b.tutorial && a.players == b.players;
+            return a.objective == b.objective && a.pong == b.pong && a.tutorial == b.tutorial && a.boss == b.boss && a.players == b.players;
         }
 
         /// <summary>
