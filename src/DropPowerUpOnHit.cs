@@ -50,10 +50,10 @@ public class DropPowerUpOnHit : MonoBehaviour {
             owner = senderAsBall.LastPaddle;
         }
         // An OwnedByPaddle owner overrides the ball's last paddle when both are present.
-        var lasergate = senderAsGameObject.GetComponent<OwnedByPaddle>();
-        if (lasergate != null)
+        var ownedByPaddle = senderAsGameObject.GetComponent<OwnedByPaddle>();
+        if (ownedByPaddle != null)
         {
-            owner = lasergate.Owner;
+            owner = ownedByPaddle.Owner;
         }
         // Direction is +1 for a paddle whose playerIndex is not 0, otherwise -1, including when
         // there is no owner.

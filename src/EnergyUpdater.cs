@@ -13,7 +13,7 @@ public class EnergyUpdater : MonoBehaviour {
     private Player player;
     private Color baseColor;
     private GameObject prefab;
-    private GameObject partcile;
+    private GameObject particle;
 	// Use this for initialization
 	void Start () {
         GameManager gm = GameManager.Instance;
@@ -53,28 +53,28 @@ public class EnergyUpdater : MonoBehaviour {
             {
                 if (!ball.particlesCrazy.activeSelf)
                 {
-                    if (!partcile)
+                    if (!particle)
                     {
-                        partcile = Instantiate(prefab, this.transform);
+                        particle = Instantiate(prefab, this.transform);
                     }
                 }
-                else if (partcile)
+                else if (particle)
                 {
-                    Destroy(partcile);
+                    Destroy(particle);
                 }
             }
         }
         else if (player.CurrentEnergy == 0)
         {
             image.color = baseColor;
-            if (partcile)
+            if (particle)
             {
-                Destroy(partcile);
+                Destroy(particle);
             }
         }
-        else if (partcile)
+        else if (particle)
         {
-            Destroy(partcile);
+            Destroy(particle);
         }
     }
 }

@@ -13,10 +13,10 @@ public class ExtraLife : PowerUpBase
         paddle.Player.Lives++;
         // Needs an object tagged "Variables" with a VariableHolder. The new life count is mirrored
         // there.
-        GameObject var = GameObject.FindGameObjectWithTag("Variables");
-        var.GetComponent<VariableHolder>().EnduranceLives = paddle.Player.Lives;
+        GameObject variables = GameObject.FindGameObjectWithTag("Variables");
+        variables.GetComponent<VariableHolder>().EnduranceLives = paddle.Player.Lives;
         // Unlocks only at 5 or more lives, and only when endurance is 0.
-        if(paddle.Player.Lives >= 5 && var.GetComponent<VariableHolder>().endurance == 0)
+        if(paddle.Player.Lives >= 5 && variables.GetComponent<VariableHolder>().endurance == 0)
         {
             AchievementsManager.Instance.UnlockAchievement(ref AchievementsManager.Instance.Lives5);
             AchievementsManager.Instance.UnlockAchievementSteam("Lives5");
