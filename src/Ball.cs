@@ -265,7 +265,7 @@ public class Ball : MonoBehaviour
             }
             else
             {
-                GameObject puffInstance = Instantiate(Block.puff, transform.position, Quaternion.Euler(-90f, 0, 0));
+                Instantiate(Block.puff, transform.position, Quaternion.Euler(-90f, 0, 0));
             }
             block.Damage(1, gameObject);
             // The sound is chosen after Damage, so it reflects the brick's remaining Hp.

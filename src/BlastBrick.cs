@@ -24,7 +24,7 @@ public class BlastBrick : MonoBehaviour
         if (field == null)
         {
             field = GameObject.Instantiate(
-                Resources.Load("Particles/BlastBrickField") as GameObject,
+                Resources.Load<GameObject>("Particles/BlastBrickField"),
                 transform);
         }
         field.SetActive(false);

@@ -1,7 +1,6 @@
 using Core;
 using UnityEngine;
 using UnityEngine.UI;
-using Core;
 
 public class LivesUpdater : MonoBehaviour {
 

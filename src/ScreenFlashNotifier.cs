@@ -6,7 +6,7 @@ public class ScreenFlashNotifier : MonoBehaviour
     private void OnCollisionEnter(Collision c)
     {
         // The flash is looked up on every collision. It must exist in the scene when a hit occurs.
-        var flash = FindObjectOfType(typeof (ScreenFlash)) as ScreenFlash;
+        var flash = FindObjectOfType<ScreenFlash>();
         flash.Flash();
     }
 }

@@ -8,7 +8,7 @@ public class ScreenShakerNotifier : MonoBehaviour
     private void Start()
     {
         // Looked up once, so the shaker must exist before this Start runs.
-        shaker = FindObjectOfType(typeof (ScreenShaker)) as ScreenShaker;
+        shaker = FindObjectOfType<ScreenShaker>();
     }
 
     private void OnCollisionEnter(Collision c)

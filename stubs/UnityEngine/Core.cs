@@ -30,7 +30,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() => Engine.Active<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() => Engine.Active<T>();
-        public static Object FindObjectOfType(Type type) => Engine.Active<Component>().FirstOrDefault(type.IsInstanceOfType);
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null, null);
