@@ -1,10 +1,10 @@
 using UnityEngine;
 
-/// <summary>
-/// This field hides UnityEngine.Time inside the class.
-/// </summary>
 public class DestroyAfterTime : MonoBehaviour
 {
+    /// <summary>
+    /// This field hides UnityEngine.Time inside the class.
+    /// </summary>
     public float Time = 3f;
 
     protected void Start()
